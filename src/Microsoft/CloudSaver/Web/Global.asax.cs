@@ -2,7 +2,6 @@ using System;
 using System.Web;
 using System.Web.Routing;
 using Microsoft.CloudSaver.Web.Infrastructure;
-using Microsoft.WindowsAzure.Diagnostics;
 
 namespace Microsoft.CloudSaver.Web
 {

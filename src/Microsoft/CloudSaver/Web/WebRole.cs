@@ -1,7 +1,6 @@
 using System.Data.Services.Client;
 using System.Linq;
 using Microsoft.WindowsAzure;
-using Microsoft.WindowsAzure.Diagnostics;
 using Microsoft.WindowsAzure.ServiceRuntime;
 using Microsoft.WindowsAzure.StorageClient;
 using Microsoft.CloudSaver.Web.Infrastructure;

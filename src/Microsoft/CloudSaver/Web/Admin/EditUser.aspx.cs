@@ -59,11 +59,14 @@ namespace Microsoft.CloudSaver.Web.Admin
                 CurrentUser.ChangePassword(resetpwd, txtPassword.Text);
             }
 
-            if (CurrentUser.UserName != Page.User.Identity.Name && !Roles.IsUserInRole(CurrentUser.UserName, optRoles.SelectedValue))
+            if (CurrentUser.UserName != Page.User.Identity.Name)
             {
                 if (chkEnabled.Checked != CurrentUser.IsApproved) CurrentUser.IsApproved = chkEnabled.Checked;
-                Roles.RemoveUserFromRoles(CurrentUser.UserName, new[] { "Admin", "User" });
-                Roles.AddUserToRole(CurrentUser.UserName, optRoles.SelectedValue);
+                if (!Roles.IsUserInRole(CurrentUser.UserName, optRoles.SelectedValue))
+                {
+                    Roles.RemoveUserFromRoles(CurrentUser.UserName, new[] { "Admin", "User" });
+                    Roles.AddUserToRole(CurrentUser.UserName, optRoles.SelectedValue);
+                }
             }
             
             Membership.UpdateUser(CurrentUser);

@@ -240,6 +240,11 @@ namespace Microsoft.CloudSaver.Web.Infrastructure
             }
         }
 
+        private static void SetupPublisher()
+        {
+            CloudStorageAccount.SetConfigurationSettingPublisher(PublishConfigurationSetting);
+        }
+
         private static void PublishConfigurationSetting(string configName, Func<string, bool> configSetter)
         {
             configSetter(RoleEnvironment.GetConfigurationSettingValue(configName));

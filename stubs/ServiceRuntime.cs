@@ -11,7 +11,6 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Web;
-using System.Web.Hosting;
 
 namespace Microsoft.WindowsAzure.ServiceRuntime
 {
@@ -34,7 +33,7 @@ namespace Microsoft.WindowsAzure.ServiceRuntime
 
         public static LocalResource GetLocalResource(string localResourceName)
         {
-            var path = HostingEnvironment.MapPath(GetConfigurationSettingValue("LocalResource:" + localResourceName));
+            var path = Path.Combine(HttpRuntime.AppDomainAppPath, GetConfigurationSettingValue("LocalResource:" + localResourceName));
             Directory.CreateDirectory(path);
             return new LocalResource { RootPath = path + Path.DirectorySeparatorChar };
         }

@@ -7,7 +7,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Runtime.CompilerServices;
-using System.Web.Hosting;
+using System.Web;
 using System.Xml.Serialization;
 using Microsoft.WindowsAzure.StorageClient;
 
@@ -41,7 +41,7 @@ namespace Microsoft.WindowsAzure
                 {
                     BlobEndpoint = new Uri(parts["BlobEndpoint"].TrimEnd('/') + "/"),
                     TableEndpoint = new Uri(parts["TableEndpoint"]),
-                    Credentials = new StorageCredentials { Folder = HostingEnvironment.MapPath(parts["DataFolder"]) }
+                    Credentials = new StorageCredentials { Folder = Path.Combine(HttpRuntime.AppDomainAppPath, parts["DataFolder"]) }
                 };
                 return true;
             });

@@ -31,7 +31,9 @@ public class Browser
 
     // Posts the current page's form back with its hidden fields and the given ones; a name is matched against the end
     // of a field's full name, and "name.x" clicks an image button.
-    public string Post(params (string Name, object Value)[] fields)
+    public string Post(params (string Name, object Value)[] fields) => PostTo(Url, fields);
+
+    public string PostTo(Uri action, params (string Name, object Value)[] fields)
     {
         var form = new MultipartFormDataContent();
         foreach (Match m in Regex.Matches(Html, "<input type=\"hidden\" name=\"([^\"]+)\" id=\"[^\"]*\" value=\"([^\"]*)\""))
@@ -57,7 +59,9 @@ public class Browser
             else
                 form.Add(new StringContent((string)value), full);
         }
-        return Send(new HttpRequestMessage(HttpMethod.Post, Url) { Content = form });
+        var request = new HttpRequestMessage(HttpMethod.Post, action) { Content = form };
+        request.Headers.Referrer = Url;
+        return Send(request);
     }
 
     public string Login(string user, string password)

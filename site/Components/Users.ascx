@@ -14,7 +14,7 @@
 <p>
     <asp:Label ID="Label2" runat="server" Text="Name:" /> <asp:TextBox ID="txtUsername" runat="server" />
     <asp:RequiredFieldValidator ID="RequiredFieldValidator1" runat="server" ControlToValidate="txtUsername" ValidationGroup="users" Text="*" ErrorMessage="The name is required." />
-    <asp:CustomValidator ID="CustomValidator1" runat="server" ControlToValidate="txtUsername" ValidationGroup="users" Text="*" ErrorMessage="This name can't be used." OnServerValidate="CustomValidator1_ServerValidate" />
+    <asp:CustomValidator ID="CustomValidator1" runat="server" ControlToValidate="txtUsername" ValidationGroup="users" Text="*" ErrorMessage="This name is taken or reserved." OnServerValidate="CustomValidator1_ServerValidate" />
 </p>
 <p>
     <asp:Label ID="Label3" runat="server" Text="Email:" /> <asp:TextBox ID="txtEmail" runat="server" />

@@ -64,7 +64,7 @@ namespace Microsoft.CloudSaver.Web.Admin
                 if (chkEnabled.Checked != CurrentUser.IsApproved) CurrentUser.IsApproved = chkEnabled.Checked;
                 if (!Roles.IsUserInRole(CurrentUser.UserName, optRoles.SelectedValue))
                 {
-                    Roles.RemoveUserFromRoles(CurrentUser.UserName, new[] { "Admin", "User" });
+                    Roles.RemoveUserFromRoles(CurrentUser.UserName, Roles.GetRolesForUser(CurrentUser.UserName));
                     Roles.AddUserToRole(CurrentUser.UserName, optRoles.SelectedValue);
                 }
             }

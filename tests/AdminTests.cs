@@ -1,0 +1,164 @@
+using System.Net;
+using System.Text.RegularExpressions;
+using Xunit;
+
+public class AdminTests
+{
+    private const string LogoRefused = "The logo must be an image of at most 230x60 pixels.";
+
+    private static Browser Admin(string page = "Admin/Admin.aspx")
+    {
+        var b = new Browser();
+        b.Login("admin", "Passw0rd!");
+        b.Get(page);
+        return b;
+    }
+
+    private static Browser.Upload Png(string file) => new(file, "image/png", File.ReadAllBytes(file));
+
+    private static string LogoUrl(Browser b) => Regex.Match(b.Html, "imgFromBlob\" src=\"([^\"]+)\"").Groups[1].Value;
+
+    [Fact]
+    public void CompanySettingsAndLogo()
+    {
+        var b = Admin();
+        try
+        {
+            b.Post(("txtCompany", "Test Co"), ("txtUrl", "http://test.example"), ("upload", Png("logo-small.png")), ("cmdSave", "Save"));
+            Assert.Matches("lnkCompany\" href=\"http://test.example\">Test Co</a>", b.Get("Default.aspx"));
+            Assert.Equal(File.ReadAllBytes("logo-small.png"), new HttpClient().GetByteArrayAsync(LogoUrl(b)).Result);
+
+            b.Get("Admin/Admin.aspx");
+            Assert.DoesNotContain(LogoRefused, b.Html);
+            b.Post(("txtCompany", "Other Co"), ("txtUrl", "http://test.example"), ("upload", Png("logo-large.png")), ("cmdSave", "Save"));
+            Assert.Contains(LogoRefused, b.Html);
+            b.Post(("txtCompany", "Other Co"), ("txtUrl", "http://test.example"), ("upload", new Browser.Upload("x.png", "image/png", new byte[] { 1, 2, 3 })), ("cmdSave", "Save"));
+            Assert.Contains(LogoRefused, b.Html);
+            Assert.Equal(File.ReadAllBytes("logo-small.png"), new HttpClient().GetByteArrayAsync(LogoUrl(b)).Result);
+            Assert.Contains(">Test Co</a>", b.Get("Default.aspx"));
+        }
+        finally
+        {
+            b.Get("Admin/Admin.aspx");
+            b.Post(("txtCompany", "La mia azienda"), ("txtUrl", "http://www.company.example"), ("cmdSave", "Save"));
+        }
+    }
+
+    [Fact]
+    public void AddUserRefusesWhatTheValidatorsRefuse()
+    {
+        var b = Admin();
+        (string Name, string Email, string Password, string Message)[] refused =
+        {
+            ("", "", "", "The name is required."),
+            ("", "", "", "The email is required."),
+            ("", "", "", "The password is required."),
+            ("newcomer", "not-an-email", "Secret1!", "The email is not valid."),
+            ("CloudSaver", "c@mail.example", "Secret1!", "This name is taken or reserved."),
+            ("admin", "c@mail.example", "Secret1!", "This name is taken or reserved."),
+            ("newcomer", "admin@mail.example", "Secret1!", "This email is already used."),
+        };
+        foreach (var (name, email, password, message) in refused)
+        {
+            b.Get("Admin/Admin.aspx");
+            b.Post(("txtUsername", name), ("txtEmail", email), ("txtPassword", password), ("optRoles", "User"), ("cmdInsert", "Add"));
+            Assert.Contains("<li>" + message + "</li>", b.Html);
+        }
+        Assert.DoesNotContain(">newcomer<", b.Get("Admin/Admin.aspx"));
+        Assert.Matches("<td>admin</td>(<td>[^<]*</td>|<td><span[^>]*><input[^>]*/></span></td>)*<td></td>", b.Html);
+    }
+
+    [Fact]
+    public void EditDisableAndDeleteAUser()
+    {
+        var user = Browser.NewUser();
+        Assert.Contains("Logout</span></a>", user.Html);
+        user.Get("Admin/Admin.aspx");
+        Assert.EndsWith("/Account/Login.aspx", user.Url.AbsolutePath);
+
+        var b = Admin("Admin/EditUser.aspx?UserID=" + user.Name);
+        Assert.Contains("User " + user.Name + "</span>", b.Html);
+        Assert.Contains("value=\"" + user.Name + "@mail.example\"", b.Html);
+        Assert.Matches("type=\"checkbox\"[^>]*checked=\"checked\"", b.Html);
+        Assert.Matches("value=\"User\" checked=\"checked\"", b.Html);
+        b.Post(("txtEmail", "changed@mail.example"), ("optRoles", "User"), ("chkEnabled", "on"), ("txtPassword", "Changed1!"), ("cmdDone.x", ""));
+        Assert.EndsWith("/Admin/Admin.aspx", b.Url.AbsolutePath);
+        Assert.Contains("<td>changed@mail.example</td>", b.Html);
+        Assert.Contains("Logout</span></a>", new Browser().Login(user.Name, "Changed1!"));
+
+        b.Get("Admin/EditUser.aspx?UserID=" + user.Name);
+        b.Post(("txtEmail", "changed@mail.example"), ("optRoles", "User"), ("txtPassword", ""), ("cmdDone.x", ""));
+        Assert.Contains("Your login attempt was not successful", new Browser().Login(user.Name, "Changed1!"));
+
+        b.Get("Admin/EditUser.aspx?UserID=" + user.Name);
+        b.Post(("txtEmail", "changed@mail.example"), ("optRoles", "Admin"), ("chkEnabled", "on"), ("txtPassword", ""), ("cmdDone.x", ""));
+        var again = new Browser();
+        again.Login(user.Name, "Changed1!");
+        Assert.Contains("txtCompany", again.Get("Admin/Admin.aspx"));
+
+        b.Get("Admin/EditUser.aspx?UserID=" + user.Name + "&Action=delete");
+        Assert.EndsWith("/Admin/Admin.aspx", b.Url.AbsolutePath);
+        Assert.DoesNotContain(">" + user.Name + "<", b.Html);
+    }
+
+    [Fact]
+    public void AdminCanNotDemoteDisableOrDeleteItself()
+    {
+        var b = Admin("Admin/EditUser.aspx?UserID=admin&Action=delete");
+        Assert.Matches("<input[^>]*type=\"checkbox\"[^>]*disabled=\"disabled\"", b.Html);
+        Assert.Contains("disabled=\"disabled\" value=\"Admin\" checked=\"checked\"", b.Html);
+        b.Post(("txtEmail", "admin@mail.example"), ("optRoles", "User"), ("txtPassword", ""), ("cmdDone.x", ""));
+        Assert.EndsWith("/Admin/Admin.aspx", b.Url.AbsolutePath);
+        Assert.Contains("txtCompany", Admin().Html);
+    }
+
+    [Fact]
+    public void LanguageChangesTheDates()
+    {
+        var b = Admin();
+        string Created() => Regex.Match(b.Html, @"<td>admin</td>.*?<td>(\d+/\d+/\d+)</td>", RegexOptions.Singleline).Groups[1].Value;
+        b.Get("Language.ashx?lang=en-US", "Admin/Admin.aspx");
+        Assert.EndsWith("/Admin/Admin.aspx", b.Url.AbsolutePath);
+        var date = DateTime.ParseExact(Created(), "M/d/yyyy", null);
+        b.Get("Language.ashx?lang=it-IT", "Admin/Admin.aspx");
+        Assert.Equal(date.ToString("dd'/'MM'/'yyyy"), Created());
+    }
+
+    [Fact]
+    public void AnUploadWithNoFileShowsTheErrorPage()
+    {
+        var b = Browser.NewUser();
+        b.Get("Choice.aspx");
+        b.Post(("cmdDev.x", ""));
+        b.Post(("cmdLoad", "Upload"));
+        Assert.Matches("exName\">\\w*Exception - ", b.Html);
+        Assert.Matches("exBody\">\\s+at ", b.Html);
+    }
+
+    [Fact]
+    public void PagesGoToHttpsWhenTheRoleHasAnHttpsEndpoint()
+    {
+        var config = Path.Combine(AppContext.BaseDirectory, "../../../../site/Web.config");
+        var text = File.ReadAllText(config);
+        var b = new Browser(followRedirects: false);
+        void Write(string content)
+        {
+            File.WriteAllText(config + ".new", content);
+            File.Move(config + ".new", config, true);
+        }
+        try
+        {
+            Write(text.Replace("value=\"httpEndpoint\"", "value=\"httpEndpoint,httpsEndpoint\""));
+            for (var i = 0; i < 60 && b.Get("Default.aspx?x=1") != null && b.Response.StatusCode != HttpStatusCode.Found; i++)
+                Thread.Sleep(500);
+            Assert.Equal("https://localhost/Default.aspx?x=1", b.Response.Headers.Location.ToString());
+        }
+        finally
+        {
+            Write(text);
+        }
+        for (var i = 0; i < 60 && b.Get("Default.aspx") != null && b.Response.StatusCode != HttpStatusCode.OK; i++)
+            Thread.Sleep(500);
+        Assert.Equal(HttpStatusCode.OK, b.Response.StatusCode);
+    }
+}

@@ -81,17 +81,17 @@ public class AdminTests
         Assert.Contains("value=\"" + user.Name + "@mail.example\"", b.Html);
         Assert.Matches("type=\"checkbox\"[^>]*checked=\"checked\"", b.Html);
         Assert.Matches("value=\"User\" checked=\"checked\"", b.Html);
-        b.Post(("txtEmail", "changed@mail.example"), ("optRoles", "User"), ("chkEnabled", "on"), ("txtPassword", "Changed1!"), ("cmdDone.x", ""));
+        b.Post(("txtEmail", user.Name + "@changed.example"), ("optRoles", "User"), ("chkEnabled", "on"), ("txtPassword", "Changed1!"), ("cmdDone.x", ""));
         Assert.EndsWith("/Admin/Admin.aspx", b.Url.AbsolutePath);
-        Assert.Contains("<td>changed@mail.example</td>", b.Html);
+        Assert.Contains("<td>" + user.Name + "@changed.example</td>", b.Html);
         Assert.Contains("Logout</span></a>", new Browser().Login(user.Name, "Changed1!"));
 
         b.Get("Admin/EditUser.aspx?UserID=" + user.Name);
-        b.Post(("txtEmail", "changed@mail.example"), ("optRoles", "User"), ("txtPassword", ""), ("cmdDone.x", ""));
+        b.Post(("txtEmail", user.Name + "@changed.example"), ("optRoles", "User"), ("txtPassword", ""), ("cmdDone.x", ""));
         Assert.Contains("Your login attempt was not successful", new Browser().Login(user.Name, "Changed1!"));
 
         b.Get("Admin/EditUser.aspx?UserID=" + user.Name);
-        b.Post(("txtEmail", "changed@mail.example"), ("optRoles", "Admin"), ("chkEnabled", "on"), ("txtPassword", ""), ("cmdDone.x", ""));
+        b.Post(("txtEmail", user.Name + "@changed.example"), ("optRoles", "Admin"), ("chkEnabled", "on"), ("txtPassword", ""), ("cmdDone.x", ""));
         var again = new Browser();
         again.Login(user.Name, "Changed1!");
         Assert.Contains("txtCompany", again.Get("Admin/Admin.aspx"));
@@ -138,27 +138,35 @@ public class AdminTests
     [Fact]
     public void PagesGoToHttpsWhenTheRoleHasAnHttpsEndpoint()
     {
+        // The endpoints are the role's settings: changing Web.config restarts the site, and a request caught in the
+        // restart may be dropped, so each change is given time and then polled for.
         var config = Path.Combine(AppContext.BaseDirectory, "../../../../site/Web.config");
         var text = File.ReadAllText(config);
         var b = new Browser(followRedirects: false);
-        void Write(string content)
+        HttpStatusCode After(string content, HttpStatusCode wanted)
         {
             File.WriteAllText(config + ".new", content);
             File.Move(config + ".new", config, true);
+            for (var i = 0; i < 60; i++)
+            {
+                Thread.Sleep(1000);
+                try
+                {
+                    if (b.Get("Default.aspx?x=1") != null && b.Response.StatusCode == wanted)
+                        break;
+                }
+                catch (HttpRequestException) { }
+            }
+            return b.Response.StatusCode;
         }
         try
         {
-            Write(text.Replace("value=\"httpEndpoint\"", "value=\"httpEndpoint,httpsEndpoint\""));
-            for (var i = 0; i < 60 && b.Get("Default.aspx?x=1") != null && b.Response.StatusCode != HttpStatusCode.Found; i++)
-                Thread.Sleep(500);
+            Assert.Equal(HttpStatusCode.Found, After(text.Replace("value=\"httpEndpoint\"", "value=\"httpEndpoint,httpsEndpoint\""), HttpStatusCode.Found));
             Assert.Equal("https://localhost/Default.aspx?x=1", b.Response.Headers.Location.ToString());
         }
         finally
         {
-            Write(text);
+            Assert.Equal(HttpStatusCode.OK, After(text, HttpStatusCode.OK));
         }
-        for (var i = 0; i < 60 && b.Get("Default.aspx") != null && b.Response.StatusCode != HttpStatusCode.OK; i++)
-            Thread.Sleep(500);
-        Assert.Equal(HttpStatusCode.OK, b.Response.StatusCode);
     }
 }

@@ -50,14 +50,14 @@ namespace Microsoft.CloudSaver.Web.Admin
 
         protected void cmdDone_Click(object sender, ImageClickEventArgs e)
         {
-            if (txtEmail.Text != CurrentUser.Email)
-                CurrentUser.Email = txtEmail.Text;
-
             if (!string.IsNullOrEmpty(txtPassword.Text))
             {
                 var resetpwd = CurrentUser.ResetPassword();
                 CurrentUser.ChangePassword(resetpwd, txtPassword.Text);
             }
+
+            if (txtEmail.Text != CurrentUser.Email)
+                CurrentUser.Email = txtEmail.Text;
 
             if (CurrentUser.UserName != Page.User.Identity.Name)
             {

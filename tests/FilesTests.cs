@@ -39,12 +39,18 @@ public class FilesTests
         Assert.Matches("<td>a.txt</td><td>1KB</td><td>text/plain</td>", b.Html);
         Assert.Contains(">" + b.Name + "<", b.Html);
 
-        var page = b.Html;
-        b.Post((Regex.Match(page, "<td>a.txt</td>.*?name=\"([^\"]+)\"", RegexOptions.Singleline).Groups[1].Value + ".x", ""));
+        // the download button is registered for a full postback, and has an id, without which the client script posts it asynchronously
+        var download = Regex.Match(b.Html, "<td>a.txt</td>.*?name=\"([^\"]+)\"", RegexOptions.Singleline).Groups[1].Value;
+        Assert.Contains("'" + download + "'", Regex.Match(b.Html, @"_updateControls\(.*").Value);
+        Assert.Contains("name=\"" + download + "\" id=", b.Html);
+        b.Post((download + ".x", ""));
         Assert.Equal("first file", b.Html);
         Assert.Equal("text/plain", b.Response.Content.Headers.ContentType.MediaType);
         Assert.Equal("a.txt", b.Response.Content.Headers.ContentDisposition.FileName);
 
+        var stranger = new Browser();
+        stranger.Get("blobs/" + b.Name + "/a.txt");
+        Assert.Equal(System.Net.HttpStatusCode.NotFound, stranger.Response.StatusCode);
         b.Get("Files.aspx");
         var del = Regex.Match(b.Html, @"<td>b.csv</td>.*?__doPostBack\(&#39;([^&]+)&#39;,&#39;(Del\$\d+)&#39;", RegexOptions.Singleline);
         b.Post(("__EVENTTARGET", del.Groups[1].Value), ("__EVENTARGUMENT", del.Groups[2].Value));

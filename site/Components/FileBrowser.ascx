@@ -24,7 +24,7 @@
                 <asp:BoundField DataField="Type" HeaderText="Type" />
                 <asp:TemplateField>
                     <ItemTemplate>
-                        <asp:ImageButton runat="server" CommandName="SaveAs" CommandArgument="<%# Container.DataItemIndex %>" ImageUrl="~/Objects/Images/button.png" AlternateText="Download" ToolTip="Download" OnLoad="Download_Load" />
+                        <asp:ImageButton ID="cmdDownload" runat="server" CommandName="SaveAs" CommandArgument="<%# Container.DataItemIndex %>" ImageUrl="~/Objects/Images/button.png" AlternateText="Download" ToolTip="Download" OnLoad="Download_Load" />
                     </ItemTemplate>
                 </asp:TemplateField>
                 <asp:ButtonField CommandName="Del" Text="Delete" />

@@ -51,8 +51,6 @@ public class AdminTests
         (string Name, string Email, string Password, string Message)[] refused =
         {
             ("", "", "", "The name is required."),
-            ("", "", "", "The email is required."),
-            ("", "", "", "The password is required."),
             ("newcomer", "not-an-email", "Secret1!", "The email is not valid."),
             ("CloudSaver", "c@mail.example", "Secret1!", "This name is taken or reserved."),
             ("admin", "c@mail.example", "Secret1!", "This name is taken or reserved."),

@@ -40,7 +40,8 @@ public class AdminTests
         finally
         {
             b.Get("Admin/Admin.aspx");
-            b.Post(("txtCompany", "La mia azienda"), ("txtUrl", "http://www.company.example"), ("cmdSave", "Save"));
+            var blank = Path.Combine(AppContext.BaseDirectory, "../../../../site/Objects/Images/companyLogo.png");
+            b.Post(("txtCompany", "La mia azienda"), ("txtUrl", "http://www.company.example"), ("upload", Png(blank)), ("cmdSave", "Save"));
         }
     }
 

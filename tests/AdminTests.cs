@@ -6,14 +6,6 @@ public class AdminTests
 {
     private const string LogoRefused = "The logo must be an image of at most 230x60 pixels.";
 
-    private static Browser Admin(string page = "Admin/Admin.aspx")
-    {
-        var b = new Browser();
-        b.Login("admin", "Passw0rd!");
-        b.Get(page);
-        return b;
-    }
-
     private static Browser.Upload Png(string file) => new(file, "image/png", File.ReadAllBytes(file));
 
     private static string LogoUrl(Browser b) => Regex.Match(b.Html, "imgFromBlob\" src=\"([^\"]+)\"").Groups[1].Value;
@@ -21,7 +13,7 @@ public class AdminTests
     [Fact]
     public void CompanySettingsAndLogo()
     {
-        var b = Admin();
+        var b = Browser.Admin();
         try
         {
             b.Post(("txtCompany", "Test Co"), ("txtUrl", "http://test.example"), ("upload", Png("logo-small.png")), ("cmdSave", "Save"));
@@ -48,7 +40,7 @@ public class AdminTests
     [Fact]
     public void AddUserRefusesWhatTheValidatorsRefuse()
     {
-        var b = Admin();
+        var b = Browser.Admin();
         (string Name, string Email, string Password, string Message)[] refused =
         {
             ("", "", "", "The name is required."),
@@ -75,7 +67,7 @@ public class AdminTests
         user.Get("Admin/Admin.aspx");
         Assert.EndsWith("/Account/Login.aspx", user.Url.AbsolutePath);
 
-        var b = Admin("Admin/EditUser.aspx?UserID=" + user.Name);
+        var b = Browser.Admin("Admin/EditUser.aspx?UserID=" + user.Name);
         Assert.Contains("User " + user.Name + "</span>", b.Html);
         Assert.Contains("value=\"" + user.Name + "@mail.example\"", b.Html);
         Assert.Matches("type=\"checkbox\"[^>]*checked=\"checked\"", b.Html);
@@ -103,18 +95,18 @@ public class AdminTests
     [Fact]
     public void AdminCanNotDemoteDisableOrDeleteItself()
     {
-        var b = Admin("Admin/EditUser.aspx?UserID=admin&Action=delete");
+        var b = Browser.Admin("Admin/EditUser.aspx?UserID=admin&Action=delete");
         Assert.Matches("<input[^>]*type=\"checkbox\"[^>]*disabled=\"disabled\"", b.Html);
         Assert.Contains("disabled=\"disabled\" value=\"Admin\" checked=\"checked\"", b.Html);
         b.Post(("txtEmail", "admin@mail.example"), ("optRoles", "User"), ("txtPassword", ""), ("cmdDone.x", ""));
         Assert.EndsWith("/Admin/Admin.aspx", b.Url.AbsolutePath);
-        Assert.Contains("txtCompany", Admin().Html);
+        Assert.Contains("txtCompany", Browser.Admin().Html);
     }
 
     [Fact]
     public void LanguageChangesTheDates()
     {
-        var b = Admin();
+        var b = Browser.Admin();
         string Created() => Regex.Match(b.Html, @"<td>admin</td>.*?<td>(\d+/\d+/\d+)</td>", RegexOptions.Singleline).Groups[1].Value;
         b.Get("Language.ashx?lang=en-US", "Admin/Admin.aspx");
         Assert.EndsWith("/Admin/Admin.aspx", b.Url.AbsolutePath);

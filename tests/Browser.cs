@@ -70,17 +70,24 @@ public class Browser
         return Post(("UserName", user), ("Password", password), ("LoginButton", "Log In"));
     }
 
-    // Logs in as admin and adds a user through the admin page; the new user's browser, logged in, is returned.
-    public static Browser NewUser(string role = "User", string password = "Secret1!")
+    // The admin's browser, logged in, on the given page.
+    public static Browser Admin(string page = "Admin/Admin.aspx")
     {
-        var admin = new Browser();
-        admin.Login("admin", "Passw0rd!");
+        var b = new Browser();
+        b.Login("admin", "Passw0rd!");
+        b.Get(page);
+        return b;
+    }
+
+    // Adds a user with role User and password Secret1! through the admin page; the new user's browser, logged in, is returned.
+    public static Browser NewUser()
+    {
+        var admin = Admin();
         var name = "u" + Guid.NewGuid().ToString("N")[..8];
-        admin.Get("Admin/Admin.aspx");
-        admin.Post(("txtUsername", name), ("txtEmail", name + "@mail.example"), ("txtPassword", password), ("optRoles", role), ("cmdInsert", "Add"));
+        admin.Post(("txtUsername", name), ("txtEmail", name + "@mail.example"), ("txtPassword", "Secret1!"), ("optRoles", "User"), ("cmdInsert", "Add"));
         Assert.Contains(">" + name + "<", admin.Html);
         var user = new Browser { Name = name };
-        user.Login(name, password);
+        user.Login(name, "Secret1!");
         return user;
     }
 

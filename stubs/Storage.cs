@@ -126,20 +126,22 @@ namespace Microsoft.WindowsAzure.StorageClient
 
         public bool CreateIfNotExist()
         {
-            if (Directory.Exists(Folder()))
+            var folder = Folder();
+            if (Directory.Exists(folder))
                 return false;
-            Directory.CreateDirectory(Folder());
+            Directory.CreateDirectory(folder);
             Directory.CreateDirectory(Folder("types"));
             return true;
         }
 
         public void SetPermissions(BlobContainerPermissions permissions)
         {
+            var current = Folder();
             var target = Folder(permissions.PublicAccess == BlobContainerPublicAccessType.Off ? "blobs" : "public");
-            if (Folder() != target)
+            if (current != target)
             {
                 Directory.CreateDirectory(Path.GetDirectoryName(target));
-                Directory.Move(Folder(), target);
+                Directory.Move(current, target);
             }
         }
 

@@ -258,6 +258,7 @@ namespace Microsoft.WindowsAzure.StorageClient
     public class TableServiceContext
     {
         private readonly string folder;
+        private static readonly object files = new object();
         private readonly List<KeyValuePair<string, object>> changes = new List<KeyValuePair<string, object>>();
         private readonly ConditionalWeakTable<object, string> tracked = new ConditionalWeakTable<object, string>();
 
@@ -270,7 +271,7 @@ namespace Microsoft.WindowsAzure.StorageClient
         {
             var serializer = new XmlSerializer(typeof(T));
             var rows = new List<T>();
-            lock (changes)
+            lock (files)
                 foreach (var file in new DirectoryInfo(Path.Combine(folder, entitySetName)).GetFiles())
                     using (var stream = file.OpenRead())
                     {
@@ -297,6 +298,7 @@ namespace Microsoft.WindowsAzure.StorageClient
 
         public void SaveChanges()
         {
+            lock (files)
             lock (changes)
             {
                 foreach (var change in changes)

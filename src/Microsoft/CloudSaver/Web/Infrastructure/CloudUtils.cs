@@ -16,14 +16,17 @@ namespace Microsoft.CloudSaver.Web.Infrastructure
     public static partial class CloudUtils
     {
         private static CloudStorageAccount account;
-        private static TableContext context;
 
         static CloudUtils()
         {
             SetupPublisher();
 
             account = CloudStorageAccount.FromConfigurationSetting("DataConnectionString");
-            context = new TableContext(account.TableEndpoint.ToString(), account.Credentials);
+        }
+
+        private static TableContext NewContext()
+        {
+            return new TableContext(account.TableEndpoint.ToString(), account.Credentials);
         }
 
         internal static string GetValue(string name)
@@ -34,7 +37,7 @@ namespace Microsoft.CloudSaver.Web.Infrastructure
         {
             try
             {
-                return (from p in context.Settings
+                return (from p in NewContext().Settings
                         where p.PartitionKey == partition.ToLower() &&
                               p.RowKey == name
                         select p).First().Value;
@@ -46,6 +49,7 @@ namespace Microsoft.CloudSaver.Web.Infrastructure
         }
         internal static void SetValue(string partition, string name, string value)
         {
+            var context = NewContext();
             try
             {
                 var setting = (from p in context.Settings
@@ -113,7 +117,10 @@ namespace Microsoft.CloudSaver.Web.Infrastructure
             var client = account.CreateCloudBlobClient();
             var cloudblob = client.GetContainerReference(container.ToLower());
             var cloudfile = cloudblob.GetBlobReference(name);
-            var tempname = Path.Combine(storage.RootPath, container.ToLower(), fileNumbers.Next(Int32.MaxValue).ToString());
+            int number;
+            lock (fileNumbers)
+                number = fileNumbers.Next(Int32.MaxValue);
+            var tempname = Path.Combine(storage.RootPath, container.ToLower(), number.ToString());
             cloudfile.DownloadToFile(tempname);
             return tempname;
         }
@@ -151,9 +158,9 @@ namespace Microsoft.CloudSaver.Web.Infrastructure
             Image i;
             try
             {
-                i = Image.FromStream(file.InputStream);
-                if (i.Width > 230 || i.Height > 60)
-                    return false;
+                using (i = Image.FromStream(file.InputStream))
+                    if (i.Width > 230 || i.Height > 60)
+                        return false;
             }
             catch
             {
@@ -180,7 +187,7 @@ namespace Microsoft.CloudSaver.Web.Infrastructure
 
                 if(Membership.FindUsersByName("admin").Count == 0)
                 {
-                    Membership.CreateUser("admin", "Passw0rd!", "admin@mail.example");
+                    Membership.CreateUser("admin", RoleEnvironment.GetConfigurationSettingValue("AdminPassword"), "admin@mail.example");
                     Roles.AddUsersToRole(new[] { "admin" }, "Admin");
                     SetValue("admin", "Area", "Undefined");
                 }

@@ -87,7 +87,11 @@ public class AdminTests
         again.Login(user.Name, "Changed1!");
         Assert.Contains("txtCompany", again.Get("Admin/Admin.aspx"));
 
+        // opening the delete address alone deletes no one: only the list's Delete button, a postback, does
         b.Get("Admin/EditUser.aspx?UserID=" + user.Name + "&Action=delete");
+        Assert.Contains(">" + user.Name + "<", b.Get("Admin/Admin.aspx"));
+        var delete = Regex.Match(b.Html, "<td>" + user.Name + @"</td>.*?__doPostBack\(&#39;([^&]+)&#39;,&#39;(Remove\$\d+)&#39;", RegexOptions.Singleline);
+        b.Post(("__EVENTTARGET", delete.Groups[1].Value), ("__EVENTARGUMENT", delete.Groups[2].Value));
         Assert.EndsWith("/Admin/Admin.aspx", b.Url.AbsolutePath);
         Assert.DoesNotContain(">" + user.Name + "<", b.Html);
     }
@@ -124,6 +128,7 @@ public class AdminTests
         b.Post(("cmdLoad", "Upload"));
         Assert.Matches("exName\">\\w*Exception - ", b.Html);
         Assert.Matches("exBody\">\\s+at ", b.Html);
+        Assert.DoesNotContain("<", Regex.Match(b.Html, "exBody\">(.*?)</span>", RegexOptions.Singleline).Groups[1].Value);
     }
 
     [Fact]

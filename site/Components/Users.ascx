@@ -1,13 +1,13 @@
 <%@ Control Language="C#" Inherits="Microsoft.CloudSaver.Web.Components.Users" %>
 <h2><asp:Label ID="Label5" runat="server" Text="Users" /></h2>
-<asp:GridView ID="usersGrid" runat="server" AutoGenerateColumns="false" OnRowDataBound="usersGrid_RowDataBound">
+<asp:GridView ID="usersGrid" runat="server" AutoGenerateColumns="false" OnRowDataBound="usersGrid_RowDataBound" OnRowCommand="usersGrid_RowCommand" DataKeyNames="Username">
     <Columns>
         <asp:HyperLinkField Text="Edit" DataNavigateUrlFields="Username" DataNavigateUrlFormatString="~/Admin/EditUser.aspx?UserID={0}" />
         <asp:BoundField DataField="Username" HeaderText="Name" />
         <asp:BoundField DataField="Email" HeaderText="Email" />
         <asp:CheckBoxField DataField="Approved" HeaderText="Enabled" />
         <asp:BoundField DataField="Created" HeaderText="Created" />
-        <asp:HyperLinkField Text="Delete" DataNavigateUrlFields="Username" DataNavigateUrlFormatString="~/Admin/EditUser.aspx?UserID={0}&amp;Action=delete" />
+        <asp:ButtonField Text="Delete" CommandName="Remove" />
     </Columns>
 </asp:GridView>
 <h2><asp:Label ID="Label6" runat="server" Text="New user" /></h2>

@@ -13,8 +13,9 @@ namespace Microsoft.CloudSaver.Web
             Exception errorData = Server.GetLastError();
             if (errorData != null)
             {
-                exName.Text = string.Format("{0} - {1}", errorData.GetType().Name, errorData.Message);
-                exBody.Text = errorData.StackTrace;
+                exName.Text = HttpUtility.HtmlEncode(string.Format("{0} - {1}", errorData.GetType().Name, errorData.Message));
+                if (Request.IsLocal)
+                    exBody.Text = HttpUtility.HtmlEncode(errorData.StackTrace);
             }
         }
     }

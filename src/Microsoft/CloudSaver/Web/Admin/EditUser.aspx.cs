@@ -23,7 +23,7 @@ namespace Microsoft.CloudSaver.Web.Admin
                 if (!IsPostBack)
                 {
                     string action = Request["Action"];
-                    if (action != null && action == "delete" && CurrentUser.UserName != Page.User.Identity.Name)
+                    if (action != null && action == "delete" && PreviousPage != null && CurrentUser.UserName != Page.User.Identity.Name)
                     {
                         Membership.DeleteUser(CurrentUser.UserName);
                         Response.Redirect("~/Admin/Admin.aspx");

@@ -43,6 +43,11 @@ namespace Microsoft.CloudSaver.Web.Components
                 Response.Redirect("~/Admin/Admin.aspx");
             }
         }
+        protected void usersGrid_RowCommand(object sender, GridViewCommandEventArgs e)
+        {
+            if (e.CommandName == "Remove")
+                Server.Transfer("~/Admin/EditUser.aspx?UserID=" + HttpUtility.UrlEncode((string)usersGrid.DataKeys[Convert.ToInt32(e.CommandArgument)].Value) + "&Action=delete");
+        }
         protected void usersGrid_RowDataBound(object sender, GridViewRowEventArgs e)
         {
             if (e.Row.RowType == DataControlRowType.DataRow)

@@ -17,17 +17,27 @@ public class FilesTests
     [Fact]
     public void ChoosingAnAreaCopiesItsFiles()
     {
-        var b = WithArea("Dev");
-        for (var i = 0; i < 30 && !(b.Html.Contains(">guidelines.txt<") && b.Html.Contains(">build-notes.md<")); i++)
+        // the store lists an entry that it fails to serve: the copy stops there, and the site must stay up
+        var unavailable = Directory.CreateDirectory(Path.Combine(AppContext.BaseDirectory, "../../../../stubs/contentstore/dev/zz-unavailable"));
+        try
         {
-            Thread.Sleep(500);
-            b.Get("Files.aspx");
+            var b = WithArea("Dev");
+            for (var i = 0; i < 30 && !(b.Html.Contains(">guidelines.txt<") && b.Html.Contains(">build-notes.md<")); i++)
+            {
+                Thread.Sleep(500);
+                b.Get("Files.aspx");
+            }
+            Assert.Contains(">guidelines.txt<", b.Html);
+            Assert.Contains(">build-notes.md<", b.Html);
+            Assert.DoesNotContain(">server-checklist.txt<", b.Html);
+            Thread.Sleep(1000);
+            b.Get("Choice.aspx");
+            Assert.EndsWith("/Files.aspx", b.Url.AbsolutePath);
         }
-        Assert.Contains(">guidelines.txt<", b.Html);
-        Assert.Contains(">build-notes.md<", b.Html);
-        Assert.DoesNotContain(">server-checklist.txt<", b.Html);
-        b.Get("Choice.aspx");
-        Assert.EndsWith("/Files.aspx", b.Url.AbsolutePath);
+        finally
+        {
+            unavailable.Delete();
+        }
     }
 
     [Fact]

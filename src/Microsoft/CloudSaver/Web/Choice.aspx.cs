@@ -15,9 +15,11 @@ namespace Microsoft.CloudSaver.Web
 {
     public partial class Choice : Page
     {
+        private string userName;
+
         protected void Page_Load(object sender, EventArgs e)
         {
-            string userPkg = CloudUtils.GetValue(User.Identity.Name, "Area");
+            string userPkg = CloudUtils.GetValue(userName = User.Identity.Name, "Area");
             if (userPkg != null && userPkg != "Undefined")
                 Response.Redirect("~/Files.aspx");
         }
@@ -37,28 +39,35 @@ namespace Microsoft.CloudSaver.Web
 
         private void DownloadFrom(object url)
         {
-            XDocument doc;
-            using (XmlReader reader = XmlReader.Create(url.ToString(), new XmlReaderSettings { DtdProcessing = DtdProcessing.Prohibit }))
-                doc = XDocument.Load(reader);
-            LocalResource tempStorage = RoleEnvironment.GetLocalResource("TempStorage");
-
-            DirectoryInfo folder = new DirectoryInfo(Path.Combine(tempStorage.RootPath, "Downloads"));
-            WebClient cl = new WebClient();
-
-            if (!folder.Exists)
-                folder.Create();
-            string folderPath = folder.FullName;
-            if (!folderPath.EndsWith(Path.DirectorySeparatorChar.ToString()))
-                folderPath += Path.DirectorySeparatorChar;
-            doc.Descendants("Url").Select(p => new Uri(p.Value)).ToList().ForEach(p =>
+            try
             {
-                string name = Path.GetFullPath(Path.Combine(folder.FullName, CloudUtils.Name(p)));
-                if (!name.StartsWith(folderPath, StringComparison.OrdinalIgnoreCase))
-                    return;
-                if (!File.Exists(name))
-                    cl.DownloadFile(p.AbsoluteUri, name);
-                CloudUtils.SaveBlob(User.Identity.Name, "application/octet-stream", File.ReadAllBytes(name), CloudUtils.Name(p));                
-            });
+                XDocument doc;
+                using (XmlReader reader = XmlReader.Create(url.ToString(), new XmlReaderSettings { DtdProcessing = DtdProcessing.Prohibit }))
+                    doc = XDocument.Load(reader);
+                LocalResource tempStorage = RoleEnvironment.GetLocalResource("TempStorage");
+
+                DirectoryInfo folder = new DirectoryInfo(Path.Combine(tempStorage.RootPath, "Downloads"));
+                WebClient cl = new WebClient();
+
+                if (!folder.Exists)
+                    folder.Create();
+                string folderPath = folder.FullName;
+                if (!folderPath.EndsWith(Path.DirectorySeparatorChar.ToString()))
+                    folderPath += Path.DirectorySeparatorChar;
+                doc.Descendants("Url").Select(p => new Uri(p.Value)).ToList().ForEach(p =>
+                {
+                    string name = Path.GetFullPath(Path.Combine(folder.FullName, CloudUtils.Name(p)));
+                    if (!name.StartsWith(folderPath, StringComparison.OrdinalIgnoreCase))
+                        return;
+                    if (!File.Exists(name))
+                        cl.DownloadFile(p.AbsoluteUri, name);
+                    CloudUtils.SaveBlob(userName, "application/octet-stream", File.ReadAllBytes(name), CloudUtils.Name(p));                
+                });
+            }
+            catch (Exception ex)
+            {
+                System.Diagnostics.Trace.TraceError(ex.ToString());
+            }
         }
     }
 }

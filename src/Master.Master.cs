@@ -23,8 +23,8 @@ public partial class MasterPage : System.Web.UI.MasterPage
         string skin = Page.Theme;
         if (skin == null || skin.Length == 0)
             skin = Page.StyleSheetTheme;
-        string str_clientScript = "<!--[if IE 6]><link rel='stylesheet' href='" + path + "App_themes/" + skin + "/style.css.ie6' type='text/css' /><![endif]--><!--[if IE 7]><link rel='stylesheet' href='" + path + "app_themes/" + skin + "/style.css.ie7' type='text/css' /><![endif]-->";
-        Page.ClientScript.RegisterClientScriptBlock("".GetType(), "iespecific", str_clientScript);
+        string clientScript = "<!--[if IE 6]><link rel='stylesheet' href='" + path + "App_themes/" + skin + "/style.css.ie6' type='text/css' /><![endif]--><!--[if IE 7]><link rel='stylesheet' href='" + path + "app_themes/" + skin + "/style.css.ie7' type='text/css' /><![endif]-->";
+        Page.ClientScript.RegisterClientScriptBlock(typeof(string), "iespecific", clientScript);
 
         if (RoleEnvironment.CurrentRoleInstance.InstanceEndpoints.ContainsKey("httpsEndpoint"))
         {

@@ -38,8 +38,8 @@ namespace Microsoft.CloudSaver.Web.Components
         {
             if (Page.IsValid)
             {
-                MembershipUser myObject = Membership.CreateUser(txtUsername.Text, txtPassword.Text, txtEmail.Text);
-                Roles.AddUserToRole(myObject.UserName, optRoles.SelectedValue);
+                MembershipUser newUser = Membership.CreateUser(txtUsername.Text, txtPassword.Text, txtEmail.Text);
+                Roles.AddUserToRole(newUser.UserName, optRoles.SelectedValue);
                 Response.Redirect("~/Admin/Admin.aspx");
             }
         }

@@ -13,7 +13,7 @@ using System.Web.Security;
 using System.Drawing;
 namespace Microsoft.CloudSaver.Web.Infrastructure
 {
-    public static partial class CloudUtils
+    public static class CloudUtils
     {
         private static CloudStorageAccount account;
 
@@ -79,8 +79,8 @@ namespace Microsoft.CloudSaver.Web.Infrastructure
         internal static void SaveBlob(string container, string mimeType, byte[] content, string fileName)
         {
             var client = account.CreateCloudBlobClient();
-            var cloudblob = client.GetContainerReference(container.ToLower());
-            var cloudfile = cloudblob.GetBlobReference(new FileInfo(fileName).Name);
+            var blobContainer = client.GetContainerReference(container.ToLower());
+            var cloudfile = blobContainer.GetBlobReference(new FileInfo(fileName).Name);
             cloudfile.Attributes.Properties.ContentType = mimeType;
             cloudfile.UploadByteArray(content);
         }
@@ -104,8 +104,8 @@ namespace Microsoft.CloudSaver.Web.Infrastructure
         internal static void RemoveBlob(string container, string name)
         {
             var client = account.CreateCloudBlobClient();
-            var cloudblob = client.GetContainerReference(container.ToLower());
-            var cloudfile = cloudblob.GetBlobReference(name);
+            var blobContainer = client.GetContainerReference(container.ToLower());
+            var cloudfile = blobContainer.GetBlobReference(name);
             cloudfile.DeleteIfExists();
         }
 
@@ -115,8 +115,8 @@ namespace Microsoft.CloudSaver.Web.Infrastructure
             var storage = RoleEnvironment.GetLocalResource("TempStorage");
 
             var client = account.CreateCloudBlobClient();
-            var cloudblob = client.GetContainerReference(container.ToLower());
-            var cloudfile = cloudblob.GetBlobReference(name);
+            var blobContainer = client.GetContainerReference(container.ToLower());
+            var cloudfile = blobContainer.GetBlobReference(name);
             int number;
             lock (fileNumbers)
                 number = fileNumbers.Next(Int32.MaxValue);
@@ -155,11 +155,10 @@ namespace Microsoft.CloudSaver.Web.Infrastructure
         }
         internal static bool CheckAndUploadCompanyLogo(HttpPostedFile file, byte[] content)
         {
-            Image i;
             try
             {
-                using (i = Image.FromStream(file.InputStream))
-                    if (i.Width > 230 || i.Height > 60)
+                using (Image logo = Image.FromStream(file.InputStream))
+                    if (logo.Width > 230 || logo.Height > 60)
                         return false;
             }
             catch
@@ -219,8 +218,8 @@ namespace Microsoft.CloudSaver.Web.Infrastructure
         {
             var storage = RoleEnvironment.GetLocalResource("TempStorage");
             var client = account.CreateCloudBlobClient();
-            var cloudblob = client.GetContainerReference(container.ToLower());
-            cloudblob.CreateIfNotExist();
+            var blobContainer = client.GetContainerReference(container.ToLower());
+            blobContainer.CreateIfNotExist();
 
             var tempfolder = new DirectoryInfo(Path.Combine(storage.RootPath, container.ToLower()));
             if(!tempfolder.Exists)

@@ -56,12 +56,12 @@ namespace Microsoft.CloudSaver.Web
                     folderPath += Path.DirectorySeparatorChar;
                 doc.Descendants("Url").Select(p => new Uri(p.Value)).ToList().ForEach(p =>
                 {
-                    string name = Path.GetFullPath(Path.Combine(folder.FullName, CloudUtils.Name(p)));
+                    string name = Path.GetFullPath(Path.Combine(folder.FullName, p.Name()));
                     if (!name.StartsWith(folderPath, StringComparison.OrdinalIgnoreCase))
                         return;
                     if (!File.Exists(name))
                         cl.DownloadFile(p.AbsoluteUri, name);
-                    CloudUtils.SaveBlob(userName, "application/octet-stream", File.ReadAllBytes(name), CloudUtils.Name(p));                
+                    CloudUtils.SaveBlob(userName, "application/octet-stream", File.ReadAllBytes(name), p.Name());                
                 });
             }
             catch (Exception ex)

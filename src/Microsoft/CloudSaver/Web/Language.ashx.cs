@@ -15,7 +15,7 @@ namespace Microsoft.CloudSaver.Web
                 if (!string.IsNullOrEmpty(lang))
                 {
                     context.Response.SetCookie(new HttpCookie("LANG", lang));
-                    context.Response.Redirect(context.Request.UrlReferrer == null ? "~/Default.aspx" : context.Request.UrlReferrer.ToString());
+                    context.Response.Redirect(ReturnUrl(context));
                 }
             }
             catch { }
@@ -32,11 +32,16 @@ namespace Microsoft.CloudSaver.Web
                     if (!string.IsNullOrEmpty(theme))
                     {
                         CloudUtils.SetValue(context.User.Identity.Name, "Theme", theme);
-                        context.Response.Redirect(context.Request.UrlReferrer == null ? "~/Default.aspx" : context.Request.UrlReferrer.ToString());
+                        context.Response.Redirect(ReturnUrl(context));
                     }
                 }
                 catch { }
             }
+        }
+
+        private static string ReturnUrl(HttpContext context)
+        {
+            return context.Request.UrlReferrer == null ? "~/Default.aspx" : context.Request.UrlReferrer.ToString();
         }
 
         public bool IsReusable
